@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
@@ -12,7 +13,7 @@ namespace NationalInstruments.RFmxCapabilities.Internal
         /// Keys compare case-insensitively, matching the case-insensitive suffix match used to find
         /// each resource.
         /// </summary>
-        private static readonly Dictionary<string, string> _resourcePathsByFileName = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private static readonly ConcurrentDictionary<string, string> _resourcePathsByFileName = new ConcurrentDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// Product IDs are not contiguous; 257 to 261 name combined-module configurations, while 1
@@ -90,8 +91,7 @@ namespace NationalInstruments.RFmxCapabilities.Internal
 
                 resourcePath = resourceNames[0];
                 // Caches the full resource path so later reads skip scanning every manifest name;
-                // the cache is a plain Dictionary, so concurrent first calls share it without
-                // locking.
+                // the cache is a ConcurrentDictionary, so concurrent first calls may share it safely.
                 _resourcePathsByFileName[fileName] = resourcePath;
             }
 
