@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-[assembly: AssemblyVersion("24.0.0.0")]
+[assembly: AssemblyVersion(NationalInstruments.Internal.NIAssemblyInfo.Version)]
 
 namespace NationalInstruments.Internal
 {
