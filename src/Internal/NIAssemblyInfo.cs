@@ -15,8 +15,5 @@ namespace NationalInstruments.Internal
         public const string FileVersion = "24.0.0.49505";
         public const string ProductVersion = "2024 Q1";
         public const int FileBuildYear = 2024;
-        public NIAssemblyInfo()
-        {
-        }
     }
 }
